@@ -77,12 +77,11 @@ namespace ThreatProtectionService
 
             _ipcRouteLogger.Setup();
 
+            // The handler is attached before setup starts, so no pipe removed during setup is missed.
+            _pipeDiscovery.OnPipeRemoved += OnPipeRemoved;
             // The discovery setup task is not awaited, so OnStart continues and logs startup
             // before discovery has finished.
             _pipeDiscovery.InitialSetup().SafeIgnore(false);
-            // The handler is attached after setup starts, so a pipe removed while setup is still
-            // running may not trigger a stop.
-            _pipeDiscovery.OnPipeRemoved += OnPipeRemoved;
 
             _logger.Info($"DraviRel Threat Protection service started [{GetAppVersion()}]. Running as [{bitness} bit] process");
 

@@ -111,8 +111,7 @@ namespace ThreatProtectionService
 
         public int Terminate()
         {
-            // Throws if Terminate is called before Main has resolved the service.
-            _service.Stop();
+            _service?.Stop();
             return 0;
         }
 

@@ -1,0 +1,7 @@
+namespace ThreatProtectionService.Api
+{
+    public interface IIpcRouteLogger
+    {
+        void Setup();
+    }
+}

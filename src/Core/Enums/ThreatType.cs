@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Core.Enums
+{
+    public enum ThreatType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ThreatProtectionService.Core.Interfaces
+{
+    public interface IThreatProtectionService
+    {
+        void Stop();
+    }
+}

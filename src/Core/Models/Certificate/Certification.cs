@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Core.Models.Certificate
+{
+    public class Certification
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Core.Models.FileActivity
+{
+    public class FileActivityDetails
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ThreatProtectionService.Core.Models.FileActivity
+{
+    public class FileInScanInfo
+    {
+        public Guid Id { get; set; }
+    }
+}

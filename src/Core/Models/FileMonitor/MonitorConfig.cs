@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Core.Models.FileMonitor
+{
+    public class MonitorConfig
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ThreatProtectionService.Core.Models.FileScanner
+{
+    public class ScanResult
+    {
+        public ScanStatus Status { get; set; }
+    }
+}

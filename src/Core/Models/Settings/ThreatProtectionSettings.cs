@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Core.Models.Settings
+{
+    public class ThreatProtectionSettings
+    {
+    }
+}

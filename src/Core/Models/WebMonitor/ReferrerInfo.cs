@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Core.Models.WebMonitor
+{
+    public class ReferrerInfo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Infrastructure.LocalDatabase.FileActivityStorage
+{
+    public class FileActivityDetailsDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ThreatProtectionService.Infrastructure.Models
+{
+    public class ThreatProtectionSettingsDto
+    {
+    }
+}

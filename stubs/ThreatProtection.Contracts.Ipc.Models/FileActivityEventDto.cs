@@ -1,0 +1,8 @@
+// Stand-in for the maker's IPC contracts: a message the client app reads.
+namespace ThreatProtection.Contracts.Ipc.Models
+{
+    public class FileActivityEventDto
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the maker's IPC contracts: a message the client app reads.
+namespace ThreatProtection.Contracts.Ipc.Models
+{
+    public enum ScanStatusDto
+    {
+        Clean,
+        Malware,
+        Undetected,
+        Timeout,
+        Excluded,
+        Error
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the maker's IPC contracts: a message the client app reads.
+namespace ThreatProtection.Contracts.Ipc.Models
+{
+    public class UrlInfoDto
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the maker's engine wrapper: what the native engine reports.
+namespace ThreatProtection.Wrapper.Contracts.FileScanner
+{
+    public class WrapperCertification
+    {
+    }
+}
