@@ -63,6 +63,7 @@ namespace ThreatProtectionService
                 _logger.Error(e);
                 // Crash reporting may be absent, so the exception is still logged even without it.
                 _crashReporting?.SendException(e);
+                Environment.ExitCode = 1;
             }
         }
 

@@ -49,6 +49,7 @@ namespace ThreatProtectionService
             catch (Exception ex)
             {
                 LogManager.GetCurrentClassLogger().Error(ex);
+                Environment.ExitCode = 1;
             }
 
             return Environment.ExitCode;

@@ -51,6 +51,7 @@ namespace ThreatProtectionService.Tests
                 new NordGrpcServerRouter());
 
             service.Run();
+            Environment.ExitCode = 0;
 
             Assert.Contains(log.Logs, line => line.Contains("route setup failed"));
             Assert.Equal("route setup failed", crashReporting.Exception.Message);
