@@ -59,10 +59,10 @@ namespace ThreatProtectionService
         {
             // Each step returns silently if the type or its private field cannot be found, leaving
             // the entry assembly unchanged.
-            var fieldName = typeof(AppDomainManager).AssemblyQualifiedName;
-            if (String.IsNullOrEmpty(fieldName)) return;
+            var typeName = typeof(AppDomainManager).AssemblyQualifiedName;
+            if (String.IsNullOrEmpty(typeName)) return;
 
-            var type = Type.GetType(fieldName);
+            var type = Type.GetType(typeName);
             if (type == null) return;
 
             var field = type.GetField("m_entryAssembly", BindingFlags.NonPublic | BindingFlags.Instance);
