@@ -174,9 +174,9 @@ namespace ThreatProtectionService.Configuration
                 // Every member is copied only when its source value is non-null, so a null source
                 // never overwrites the destination value. Non-nullable value types are never null,
                 // so they are always copied.
-                cfg.ForAllMaps((obj, cnfg) =>
+                cfg.ForAllMaps((typeMap, mappingExpression) =>
                 {
-                    cnfg.ForAllMembers(opts =>
+                    mappingExpression.ForAllMembers(opts =>
                     {
                         opts.Condition((src, dest, srcMember) => srcMember != null);
                     });
